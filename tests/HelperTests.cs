@@ -66,8 +66,8 @@ namespace RenviNor.CommonService.Tests
         {
             // "123423": the hex text "23" first stands at odd position 1, across 0x12 and 0x34.
             Assert.Equal(2, Helper.FindIndex(new byte[] { 0x12, 0x34, 0x23 }, 0x23));
-            // "231234": searching backwards, the odd hit at 3 is passed over for byte 0.
-            Assert.Equal(0, Helper.FindLastIndex(new byte[] { 0x23, 0x12, 0x34 }, 0x23));
+            // "022220": searching backwards, the odd hit at 3 is passed over for the even one at 2.
+            Assert.Equal(1, Helper.FindLastIndex(new byte[] { 0x02, 0x22, 0x20 }, 0x22));
             Assert.Equal(-1, Helper.FindIndex(new byte[] { 0x12, 0x34 }, 0x23));
             Assert.Equal(-1, Helper.FindLastIndex(new byte[] { 0x12, 0x34 }, 0x23));
         }
