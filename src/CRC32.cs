@@ -15,7 +15,7 @@ namespace RenviNor.CommonService
         /// </summary>
         public static void GetCRC32Table()
         {
-            msCRC32Table = new uint[256];
+            var table = new uint[256];
             for (var i = 0; i < 256; i++)
             {
                 var crc = (uint)i;
@@ -27,8 +27,11 @@ namespace RenviNor.CommonService
                         crc >>= 1;
                 }
 
-                msCRC32Table[i] = crc;
+                table[i] = crc;
             }
+
+            // Published only when full, so a concurrent GetCRC32 never reads a partial table.
+            msCRC32Table = table;
         }
 
         public static uint GetCRC32(string pString)
