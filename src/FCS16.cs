@@ -61,7 +61,7 @@ namespace RenviNor.CommonService
 
         private static void FCS16Table()
         {
-            msFCSTable = new ushort[256];
+            var table = new ushort[256];
             for (var b = 0; b < 256; b++)
             {
                 var v = b;
@@ -70,8 +70,10 @@ namespace RenviNor.CommonService
                     v = Convert.ToBoolean(v & 1) ? (v >> 1) ^ P : v >> 1;
                 }
 
-                msFCSTable[b] = Convert.ToUInt16(v & 0xFFFF);
+                table[b] = Convert.ToUInt16(v & 0xFFFF);
             }
+
+            msFCSTable = table;
         }
 
         private static ushort PPPFCS16(ushort pFCS, IList<byte> pBytes, int pLength)
