@@ -14,7 +14,7 @@ namespace RenviNor.CommonService
         /// loop.
         /// </summary>
         private const ushort P = 0x8408;
-        private const ushort PPPINITFCCS16 = 0xFFFF;
+        private const ushort PPPINITFCS16 = 0xFFFF;
         /// <summary>
         /// Running the checksum over data plus its own two trailer bytes always ends at this
         /// constant when the frame is intact.
@@ -36,10 +36,10 @@ namespace RenviNor.CommonService
             // Drops the leading pStartIndex bytes so that pLength counts from the start offset;
             // pLength beyond the remaining bytes throws.
             Bytes.RemoveRange(0, pStartIndex);
-            var fcs = PPPFCS16(PPPINITFCCS16, Bytes.ToArray(), pLength);
+            var fcs = PPPFCS16(PPPINITFCS16, Bytes.ToArray(), pLength);
             // The complement here must be kept, or the appended trailer will not yield the
             // good-frame constant.
-            fcs ^= PPPINITFCCS16;
+            fcs ^= PPPINITFCS16;
             return fcs;
         }
 
@@ -50,11 +50,11 @@ namespace RenviNor.CommonService
         /// <param name="pLength"></param>
         public static void TryFCS16(byte[] pCP, int pLength)
         {
-            var fcs = PPPFCS16(PPPINITFCCS16, pCP, pLength);
-            fcs ^= PPPINITFCCS16;
+            var fcs = PPPFCS16(PPPINITFCS16, pCP, pLength);
+            fcs ^= PPPINITFCS16;
             pCP[pLength] = Convert.ToByte(fcs & 0xFF);
             pCP[pLength + 1] = Convert.ToByte((fcs >> 8) & 0xFF);
-            fcs = PPPFCS16(PPPINITFCCS16, pCP, pLength + 2);
+            fcs = PPPFCS16(PPPINITFCS16, pCP, pLength + 2);
             if (fcs == PPPGOODFCS16)
                 Console.WriteLine("Good FCS");
         }
