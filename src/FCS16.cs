@@ -82,15 +82,13 @@ namespace RenviNor.CommonService
             // built yet.
             if (msFCSTable.Length <= 0)
                 FCS16Table();
+            var i = 0;
+            while (pLength-- > 0)
             {
-                var i = 0;
-                while (pLength-- > 0)
-                {
-                    pFCS = (ushort)((pFCS >> 8) ^ msFCSTable[(pFCS ^ pBytes[i++]) & 0xFF]);
-                }
-
-                return pFCS;
+                pFCS = (ushort)((pFCS >> 8) ^ msFCSTable[(pFCS ^ pBytes[i++]) & 0xFF]);
             }
+
+            return pFCS;
         }
     }
 }
