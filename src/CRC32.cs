@@ -37,8 +37,7 @@ namespace RenviNor.CommonService
         public static uint GetCRC32(string pString)
         {
             GetCRC32Table();
-            var Bytes = Encoding.ASCII.GetBytes(pString);
-            return GetCRC32(Bytes);
+            return GetCRC32(Encoding.ASCII.GetBytes(pString));
         }
 
         public static uint GetCRC32(byte[] pBytes)
